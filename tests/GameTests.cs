@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The scripts share statics, so the tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public class GameTests
+{
+	StringWriter output = new StringWriter ();
+
+	public GameTests ()
+	{
+		PlayerPrefs.file = Path.GetTempFileName ();
+		Application.isWebPlayer = false;
+		DemoSlide.submitNewScore = false;
+		Highscores.currentGameState = Highscores.GameState.highscore;
+	}
+
+	// Starts the game on the example's levels (or others) and returns its first screen.
+	string Open (Dictionary<int, Func<MonoBehaviour[]>> levels = null)
+	{
+		output.GetStringBuilder ().Clear ();
+		Application.Open (levels ?? Program.levels, output);
+		return output.ToString ();
+	}
+
+	// Runs a frame a line and returns what the last of them printed.
+	string Play (params string[] lines)
+	{
+		foreach (string line in lines) {
+			output.GetStringBuilder ().Clear ();
+			Application.Frame (line);
+		}
+		return output.ToString ();
+	}
+
+	[Fact]
+	public void MenuButtonsLoadThePuzzleAndTheHighScores ()
+	{
+		Open ();
+		Assert.StartsWith ("sound\n-- level 1 --\n", Play ("click 512 300"));
+		Assert.Equal (SlidingGame.GameState.PlayGame, SlidingGame.currentGameState);
+		Open ();
+		Assert.StartsWith ("-- level 2 --\n", Play ("click 1000 10"));
+	}
+
+	[Fact]
+	public void MenuShowsLoadingWhileALevelIsMissing ()
+	{
+		var levels = new Dictionary<int, Func<MonoBehaviour[]>> (Program.levels);
+		levels.Remove (2);
+		Assert.Contains ("label \"Loading: 0%\"", Open (levels));
+		Assert.Equal ("-- level 0 --\nlabel \"Loading: 0%\" 0 0 1024 768\n", Play ("click 512 300"));
+	}
+
+	[Fact]
+	public void PuzzleSlidesOnlyTilesBesideTheGapAndHandsTheSolveOn ()
+	{
+		Stopwatch watch = Stopwatch.StartNew ();
+		Open ();
+		int[] board = Board (Play ("click 512 300"));
+		Assert.NotEqual (new[] { 1, 2, 3, 4, 5, 6, 7, 8, 0 }, board);
+		int gap = Array.IndexOf (board, 0);
+		int far = Enumerable.Range (0, 9).First (cell => Distance (cell, gap) > 1);
+		string frame = Play (Click (far));
+		Assert.DoesNotContain ("sound", frame);
+		Assert.Equal (board, Board (frame));
+
+		int near = Enumerable.Range (0, 9).First (cell => Distance (cell, gap) == 1);
+		frame = Play (Click (near));
+		Assert.StartsWith ("sound\n", frame);
+		board = Board (frame);
+		Assert.Equal (0, board[near]);
+		List<int> solution = Solution (board);
+		foreach (int cell in solution)
+			frame = Play (Click (cell));
+		Assert.Contains ("animation", frame);
+		Assert.True (DemoSlide.submitNewScore);
+		Assert.Equal (1 + solution.Count, DemoSlide.submitMoves);
+		Assert.InRange (DemoSlide.submitSeconds, 0f, (float)watch.Elapsed.TotalSeconds);
+		Assert.Equal (SlidingGame.GameState.Main, SlidingGame.currentGameState);
+		Assert.Contains ("What is your name?", Play ("click 10 10"));
+	}
+
+	static int Distance (int a, int b)
+	{
+		return Math.Abs (a / 3 - b / 3) + Math.Abs (a % 3 - b % 3);
+	}
+
+	static string Click (int cell)
+	{
+		return "click " + (cell % 3 * 341 + 170) + " " + (cell / 3 * 256 + 128);
+	}
+
+	// The 3 x 3 board as the screen shows it, a number by cell, 0 for the gap.
+	static int[] Board (string screen)
+	{
+		int[] board = new int[9];
+		foreach (Match tile in Regex.Matches (screen, "button \"(\\d+)\" (\\d+) (\\d+) "))
+			board[int.Parse (tile.Groups[3].Value) / 256 * 3 + int.Parse (tile.Groups[2].Value) / 341] = int.Parse (tile.Groups[1].Value);
+		return board;
+	}
+
+	// The cells to click, in order, to solve the board: a breadth-first search.
+	static List<int> Solution (int[] board)
+	{
+		string goal = "123456780";
+		var from = new Dictionary<string, (string state, int cell)> { [string.Concat (board)] = (null, -1) };
+		var queue = new Queue<string> (from.Keys);
+		while (!from.ContainsKey (goal)) {
+			string state = queue.Dequeue ();
+			int gap = state.IndexOf ('0');
+			for (int cell = 0; cell < 9; cell++) {
+				char[] next = state.ToCharArray ();
+				next[gap] = next[cell];
+				next[cell] = '0';
+				if (Distance (cell, gap) == 1 && from.TryAdd (new string (next), (state, cell)))
+					queue.Enqueue (new string (next));
+			}
+		}
+		var cells = new List<int> ();
+		for (string state = goal; from[state].state != null; state = from[state].state)
+			cells.Insert (0, from[state].cell);
+		return cells;
+	}
+}
