@@ -42,6 +42,7 @@ public class Highscores : MonoBehaviour
 		scores = new List<ScoreObject>();
 		highscoreList = new string[4,10];
 		if (DemoSlide.submitNewScore) {
+			DemoSlide.submitNewScore = false;
 			currentGameState = GameState.name;	
 		}
 		else {
