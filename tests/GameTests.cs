@@ -88,6 +88,81 @@ public class GameTests
 		Assert.Contains ("What is your name?", Play ("click 10 10"));
 	}
 
+	// Opens the high scores from the menu as after a solve in these moves and seconds: the name form.
+	string OpenForm (int moves, float seconds)
+	{
+		Open ();
+		DemoSlide.submitNewScore = true;
+		DemoSlide.submitMoves = moves;
+		DemoSlide.submitSeconds = seconds;
+		return Play ("click 1000 10");
+	}
+
+	// Enters a score through the whole form by typed keys and returns the frame it ends on.
+	string Submit (string name, int moves, float seconds)
+	{
+		OpenForm (moves, seconds);
+		return Play ("type " + name, "key Return", "type co", "key Return", "type " + name + "@co.nl", "key Return", "type 020", "key Return");
+	}
+
+	static string Screen (string frame)
+	{
+		return frame.Substring (frame.IndexOf ("-- level"));
+	}
+
+	[Fact]
+	public void FormTakesTypedAndOnScreenLettersThroughToTheTable ()
+	{
+		Assert.Contains ("What is your name?", OpenForm (20, 42.5f));
+		Assert.Contains ("What is your company?", Play ("type jan", "key Return"));
+		Assert.Contains ("What is your name?", Play ("click 140 724"));
+		// typed "jan", the on-screen space and a, typed "nnex", Backspace
+		Assert.Contains ("label \"Jan Anne\"", Play ("type jan", "click 500 724", "click 83 545", "type nnex", "key Backspace"));
+		Play ("key Return");
+		Assert.Contains ("label \"A" + new string ('a', 69) + "\"", Play ("type " + new string ('a', 80)));
+		Assert.Contains ("What is your email address?", Play ("click 876 724"));
+		Assert.Contains ("What is your phone number?", Play ("type jan@co.nl", "key Return"));
+		string table = Play ("type 0612345678", "key Return");
+		Assert.Contains ("label \"Jan Anne\" 134 210 ", table);
+		Assert.Contains ("label \"A" + new string ('a', 69) + "\" 420 210 ", table);
+		Assert.Contains ("label \"42.5\" 783 210 ", table);
+		Assert.Contains ("label \"20\" 886 210 ", table);
+		Assert.Contains ("label \"-------\" 134 250 ", table);
+	}
+
+	[Fact]
+	public void ScoreOfOneMoveIsRefusedAndNotSaved ()
+	{
+		Assert.Contains ("invalid score", Submit ("jan", 1, 42.5f));
+		Assert.Equal ("", File.ReadAllText (PlayerPrefs.file));
+	}
+
+	[Fact]
+	public void TableStandsByTimeAndIsReadBackByANewStart ()
+	{
+		Submit ("slow", 30, 50.5f);
+		string table = Screen (Submit ("fast", 25, 20.25f));
+		Assert.Contains ("label \"Fast\" 134 210 ", table);
+		Assert.Contains ("label \"Slow\" 134 250 ", table);
+		Open ();
+		Assert.Equal (table, Screen (Play ("click 1000 10")));
+	}
+
+	[Fact]
+	public void AdminLoginClearsAWrongWordAndShowsPhoneAndEmail ()
+	{
+		Submit ("jan", 20, 42.5f);
+		Assert.Contains ("Please login", Play ("click 1000 10"));
+		string login = Play ("type wrong", "key Return");
+		Assert.Contains ("Please login", login);
+		Assert.Contains ("label \"\" 0 154 ", login);
+		Assert.DoesNotContain ("label \"020\"", Play ("click 140 724"));
+		Play ("click 1000 10", "type benefits", "key Return");
+		string table = Play ("");
+		Assert.Contains ("label \"020\" 154 226 ", table);
+		Assert.Contains ("label \"Jan@co.nl\" 440 226 ", table);
+	}
+
 	static int Distance (int a, int b)
 	{
 		return Math.Abs (a / 3 - b / 3) + Math.Abs (a % 3 - b % 3);
