@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -161,6 +163,36 @@ public class GameTests
 		string table = Play ("");
 		Assert.Contains ("label \"020\" 154 226 ", table);
 		Assert.Contains ("label \"Jan@co.nl\" 440 226 ", table);
+	}
+
+	[Fact]
+	public void WebPlayerReadsAndWritesTheScoresOnTheServer ()
+	{
+		TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
+		probe.Start ();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop ();
+		string file = Path.GetTempFileName ();
+		using Process server = Process.Start (new ProcessStartInfo ("dotnet", "ScoresServer.dll " + port + " " + file) {
+			RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory });
+		try {
+			server.StandardOutput.ReadLine ();
+			Application.isWebPlayer = true;
+			Application.dataPath = "http://127.0.0.1:" + port;
+			Open ();
+			DemoSlide.submitNewScore = true;
+			DemoSlide.submitMoves = 20;
+			DemoSlide.submitSeconds = 42f;
+			Assert.Contains ("What is your name?", Play ("click 800 650"));
+			string table = Screen (Play ("type jan", "key Return", "type acme", "key Return"));
+			Assert.Contains ("label \"Jan\" 134 210 ", table);
+			Assert.Equal ("42#20#Jan#Acme\n", File.ReadAllText (file));
+			Open ();
+			Assert.Equal (table, Screen (Play ("click 800 650")));
+		}
+		finally {
+			server.Kill ();
+		}
 	}
 
 	static int Distance (int a, int b)
