@@ -50,6 +50,8 @@ public class GameTests
 		Assert.Equal (SlidingGame.GameState.PlayGame, SlidingGame.currentGameState);
 		Open ();
 		Assert.StartsWith ("-- level 2 --\n", Play ("click 1000 10"));
+		Open ();
+		Assert.False (Application.Frame ("key Escape"));
 	}
 
 	[Fact]
@@ -148,6 +150,7 @@ public class GameTests
 		Assert.Contains ("label \"Slow\" 134 250 ", table);
 		Open ();
 		Assert.Equal (table, Screen (Play ("click 1000 10")));
+		Assert.StartsWith ("sound\n-- level 0 --\n", Play ("click 500 400"));
 	}
 
 	[Fact]
