@@ -11,6 +11,7 @@ public class Highscores : MonoBehaviour
 	public AudioClip clickSound;
 	
 	private List<ScoreObject> scores = new List<ScoreObject>();
+	private bool scoresLoadFailed;
 	
 	public bool afterSpace = false;
 	public string[,] highscoreList;
@@ -387,6 +388,11 @@ public class Highscores : MonoBehaviour
 		Debug.Log("SUBMIT");
 		//get latest scores
 		yield return StartCoroutine(LoadScores());
+		//a list that could not be read is not saved over
+		if (scoresLoadFailed) {
+			Debug.LogError("ERROR: scores not loaded, score not submitted");
+			yield break;
+		}
 		
 		//create score object
 		ScoreObject score = new ScoreObject();
@@ -418,6 +424,7 @@ public class Highscores : MonoBehaviour
 			
 			WWW www = new WWW(SlidingGame.submitURL);
 			yield return www;
+			scoresLoadFailed = www.error != null;
 			scores.Clear();
 			//30#8#test#test
 			string[] lines = www.text.Split('\n');

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -171,21 +172,13 @@ public class GameTests
 	[Fact]
 	public void WebPlayerReadsAndWritesTheScoresOnTheServer ()
 	{
-		TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
-		probe.Start ();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop ();
+		int port = FreePort ();
 		string file = Path.GetTempFileName ();
 		using Process server = Process.Start (new ProcessStartInfo ("dotnet", "ScoresServer.dll " + port + " " + file) {
 			RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory });
 		try {
 			server.StandardOutput.ReadLine ();
-			Application.isWebPlayer = true;
-			Application.dataPath = "http://127.0.0.1:" + port;
-			Open ();
-			DemoSlide.submitNewScore = true;
-			DemoSlide.submitMoves = 20;
-			DemoSlide.submitSeconds = 42f;
+			OpenWebPlayerAfterASolve (port);
 			Assert.Contains ("What is your name?", Play ("click 800 650"));
 			string table = Screen (Play ("type jan", "key Return", "type acme", "key Return"));
 			Assert.Contains ("label \"Jan\" 134 210 ", table);
@@ -196,6 +189,53 @@ public class GameTests
 		finally {
 			server.Kill ();
 		}
+	}
+
+	[Fact]
+	public void WebPlayerSavesNoScoreOverAListItCouldNotRead ()
+	{
+		// A server whose list can't be read: it answers each request with an error and counts the saves.
+		int port = FreePort (), saves = 0;
+		HttpListener server = new HttpListener ();
+		server.Prefixes.Add ("http://127.0.0.1:" + port + "/");
+		server.Start ();
+		Task.Run (() => {
+			while (true) {
+				HttpListenerContext context = server.GetContext ();
+				if (context.Request.HttpMethod == "POST")
+					saves++;
+				context.Response.StatusCode = 503;
+				context.Response.Close ();
+			}
+		});
+		try {
+			OpenWebPlayerAfterASolve (port);
+			Play ("click 800 650", "type jan", "key Return", "type acme", "key Return");
+			Assert.Equal (0, saves);
+		}
+		finally {
+			server.Close ();
+		}
+	}
+
+	// Starts the web player on the server at port, with a solve of 20 moves in 42 seconds to submit.
+	void OpenWebPlayerAfterASolve (int port)
+	{
+		Application.isWebPlayer = true;
+		Application.dataPath = "http://127.0.0.1:" + port;
+		Open ();
+		DemoSlide.submitNewScore = true;
+		DemoSlide.submitMoves = 20;
+		DemoSlide.submitSeconds = 42f;
+	}
+
+	static int FreePort ()
+	{
+		TcpListener probe = new TcpListener (IPAddress.Loopback, 0);
+		probe.Start ();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop ();
+		return port;
 	}
 
 	static int Distance (int a, int b)
