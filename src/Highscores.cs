@@ -64,7 +64,6 @@ public class Highscores : MonoBehaviour
 		if (currentGameState == GameState.adminLogin || currentGameState == GameState.name || currentGameState == GameState.email || currentGameState == GameState.company || currentGameState == GameState.telefoomnummer) {
 			if (Event.current.type == EventType.KeyDown) {
 	            KeyCode editKey = Event.current.keyCode;
-	            string editKeyName = editKey.ToString();
 	            if(editKey == KeyCode.Return) {
 	                enter = true;
 	            }
