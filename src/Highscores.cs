@@ -517,15 +517,15 @@ public class Highscores : MonoBehaviour
 		if (IsWebplayer()) {
 			//webplayer	
 			string output = string.Empty;
-			int tel = 0;
+			int count = 0;
 			foreach( ScoreObject score in scores) {
-				if (tel == 10)
+				if (count == 10)
 					break;
 				output += (int)score.seconds + "#";
 				output += score.moves + "#";
 				output += score.name.Replace("#",string.Empty).Replace("\n", string.Empty) + "#";
 				output += score.company.Replace("#", string.Empty).Replace("\n", string.Empty)  + "\n";
-				tel++;
+				count++;
 			}
 			StartCoroutine(WebplayerSaveOutput(output));
 		}
